@@ -25,7 +25,12 @@ public class BlackFade : MonoBehaviour
     void Update()
     {
 
-        if(gamepad.startButton.wasPressedThisFrame){
+        // With no pad at start, the one that connects later is taken.
+        if(gamepad == null){
+            gamepad = Gamepad.current;
+        }
+
+        if(gamepad != null && gamepad.startButton.wasPressedThisFrame){
             startFade = true;
         }
 

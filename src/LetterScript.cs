@@ -135,8 +135,10 @@ public class LetterScript : MonoBehaviour
                 
                 spawnStarPos = gameObject.transform;
 
-                // Particles are cloned from the scene object named BinParticles, which must exist.
-                Instantiate(GameObject.Find("BinParticles"), spawnStarPos);
+                // Particles are cloned from the scene object named BinParticles, which must exist,
+                // and unparented so that they outlive the letter.
+                GameObject particles = Instantiate(GameObject.Find("BinParticles"), spawnStarPos);
+                particles.transform.parent = null;
                 Destroy(gameObject);
             }
         }

@@ -161,6 +161,11 @@ public class MailPileScript : MonoBehaviour
 
         
 
+        // With no pad at start, the one that moved the courier here is taken.
+        if(gamepad == null){
+            gamepad = Gamepad.current;
+        }
+
         // A matching press extends the streak; any other press, including one with no active
         // letter, resets streak and multiplier and costs one HP. Mail drops by one either way.
         // Buttons are checked independently, so two presses in one frame resolve twice.

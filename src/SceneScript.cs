@@ -16,7 +16,7 @@ public class SceneScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(gamepad.startButton.wasPressedThisFrame){
+        if(gamepad != null && gamepad.startButton.wasPressedThisFrame){
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Experimental.Input;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -29,6 +30,16 @@ public class GameTests
         while (SceneManager.GetActiveScene().name != "MainScene") Do("wait 0.02");
     }
 
+    // Loads the scene while no pad is connected, runs a second of frames, then connects the pad.
+    static void LoadWithNoPadThenConnect(string scene)
+    {
+        Gamepad pad = Gamepad.current;
+        Gamepad.current = null;
+        SceneManager.LoadScene(scene);
+        Do("wait 1");
+        Gamepad.current = pad;
+    }
+
     // Stands at pile n until its letter shows and the last throw has landed, then presses the
     // letter's button or another; returns the letter.
     static LetterScript Sort(int n, bool right)
@@ -44,8 +55,8 @@ public class GameTests
     [Fact]
     public void StartFadesTheSplashInOverOneSecondThenLoadsMainScene()
     {
+        LoadWithNoPadThenConnect("Splash");
         SpriteRenderer fade = GameObject.Find("Fade").GetComponent<SpriteRenderer>();
-        Do("wait 1");
         Assert.Equal(0, fade.color.a);
         Do("start");
         Do("wait 0.5");
@@ -57,7 +68,7 @@ public class GameTests
     [Fact]
     public void StickDiagonalsPutTheCourierAtTheirPilesUntilGameOver()
     {
-        StartMain();
+        LoadWithNoPadThenConnect("MainScene");
         Transform courier = GameObject.Find("Courier").transform;
         Vector3 neutral = courier.position;
         for (int n = 1; n <= 4; n++)
@@ -134,6 +145,8 @@ public class GameTests
             Assert.Equal(0, Score.scorecount);
             Do("wait 0.5");
             Assert.Equal(1, Score.scorecount);
+            // The trashed letter and this one have each left their particles in the scene.
+            Assert.Equal(3, Engine.Active().Count(o => o.name == "BinParticles"));
         }
     }
 
